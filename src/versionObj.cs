@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class versionObj : MonoBehaviour {
+	public GameObject [] available_simulations;
+}
