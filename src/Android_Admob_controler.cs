@@ -109,7 +109,7 @@ public class Android_Admob_controler : MonoBehaviour {
 		ss_user user = GetComponent<ss_user>();
 		//#####[1] first priority, if it is betting mode..
 		if(user.is_betting_mode == true){
-			if(user.mode == ss_user.MODE.NORMAL_LEAGUE_SIMULATION_MODE){
+			if(user.mode == ss_user.MODE.TOTAL_SIMULATION_MODE){
 				if(is_banner == true){
 					return id_banner_total_game;
 				}else{
@@ -132,7 +132,7 @@ public class Android_Admob_controler : MonoBehaviour {
 			}
 		}
 		//#####[2]second priority, if it is non-betting mode..
-		if(user.mode == ss_user.MODE.NORMAL_LEAGUE_SIMULATION_MODE){
+		if(user.mode == ss_user.MODE.TOTAL_SIMULATION_MODE){
 			if(seed<20){
 				if(is_banner == true){
 					print("****eltator banner");

@@ -27,7 +27,7 @@ public class UnityAds_manager : MonoBehaviour {
 	}
 	
 	private string get_ad_ID(){
-		if(user.mode == ss_user.MODE.NORMAL_LEAGUE_SIMULATION_MODE){
+		if(user.mode == ss_user.MODE.TOTAL_SIMULATION_MODE){
 			return id_android_totalGame;
 		}else if(user.mode == ss_user.MODE.EURO2016_SIMULATION_MODE){
 			return id_android_euroGame;

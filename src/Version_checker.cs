@@ -60,7 +60,7 @@ public class Version_checker : MonoBehaviour {
 			return false;//means it is not available to play this game
 		}//***[if it is available]
 		else{
-			if(target_sim.mode == Simulation_Manager.MODE.GROUP_SIMULATION_WITH_TOURNMAMENT){
+			if(target_sim.mode == Simulation_Manager.MODE.NORMAL){
 				next_sceneName = "2_ss_group"; 
 			}
 			else if(target_sim.mode == Simulation_Manager.MODE.TOURNAMENT_ONLY){

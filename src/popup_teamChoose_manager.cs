@@ -67,7 +67,7 @@ public class popup_teamChoose_manager : MonoBehaviour {
 		if(betMan.bet_showingMode == ss_user_betManager.BET_SHOWING_MODE.SEMIFINAL_N_WINNER) {
 			this.label_btn1.text = "Winner   x " + odd_winner.ToString();
 			this.label_btn2.text = "Semifinal   x " + odd_semiFinal.ToString();
-		}else if(betMan.bet_showingMode == ss_user_betManager.BET_SHOWING_MODE.QUALIFY_N_1STGROUP) {
+		}else if(betMan.bet_showingMode == ss_user_betManager.BET_SHOWING_MODE.QUALIFY_N_1ST_GROUP) {
 			this.label_btn1.text = "1st in group  x " + odd_1stGroup.ToString();
 			this.label_btn2.text = "To qualify   x " + odd_qualify.ToString();
 			btnOBj1.GetComponent<UIButtonMessage>().functionName = "onClick_1stGroup";
