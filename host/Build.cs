@@ -20,7 +20,7 @@ static class Build
 		return Obj(name, parent).AddComponent<T>();
 	}
 
-	/// <summary>A child button sending function to target (itself when null) on a click.</summary>
+	/// <summary>A child button sending function to target (when null, the object it sits on) on a click.</summary>
 	public static GameObject Button(string name, GameObject parent, GameObject target, string function)
 	{
 		return Button(Obj(name, parent), target, function);
@@ -29,7 +29,7 @@ static class Build
 	public static GameObject Button(GameObject button, GameObject target, string function)
 	{
 		UIButtonMessage b = button.AddComponent<UIButtonMessage>();
-		b.target = target;
+		b.target = target != null || button.transform.parent == null ? target : button.transform.parent.gameObject;
 		b.functionName = function;
 		return button;
 	}

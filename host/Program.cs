@@ -87,8 +87,8 @@ public static class Host
 			string[] parts = children.Select(c => Part(c, texts)).Where(p => p != "").ToArray();
 			if (parts.Length > 0) Engine.Log("  " + (OffScreen(g) ? "(off) " : "") + g.name + ": " + string.Join(" | ", parts).Replace("\r\n", " / "));
 			total_testManager tester = g.GetComponent<total_testManager>();
-			if (tester != null && tester.simManager != null)
-				Engine.Log("  winCount: " + string.Join(", ", tester.simManager.get_allTeams().Select((t, i) => t.team_name + " " + tester.winCount[i])));
+			if (tester != null)
+				Engine.Log("  winCount: " + string.Join(", ", GameObject.Find("SimulationManager").GetComponent<Simulation_Manager>().get_allTeams().Select((t, i) => t.team_name + " " + tester.winCount[i])));
 		}
 	}
 

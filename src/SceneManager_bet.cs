@@ -86,7 +86,7 @@ public class SceneManager_bet : MonoBehaviour {
 			StartCoroutine(this.popup_okManager.IEnum_show_popup(0.4f, "Please type number only"));
 		}
 		
-		if(meat < 100) {
+		if(!flag && meat < 100) {
 			flag = true;
 			StartCoroutine(this.popup_okManager.IEnum_show_popup(0.4f, "Please type the number of 100 or higher."));
 		}

@@ -38,8 +38,9 @@ namespace UnityEngine
 		/// <summary>Builds prefabs (outside every scene: not found, not run) while the action runs.</summary>
 		public static void BuildPrefabs(Action build)
 		{
+			bool wasBuilding = building;
 			buildingPrefab = true; building = true;
-			try { build(); } finally { buildingPrefab = false; building = false; }
+			try { build(); } finally { buildingPrefab = false; building = wasBuilding; }
 		}
 
 		/// <summary>Destroys what isn't kept, builds the scene through the host, then wakes its objects.</summary>
