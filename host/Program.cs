@@ -88,7 +88,7 @@ public static class Host
 			if (parts.Length > 0) Engine.Log("  " + (OffScreen(g) ? "(off) " : "") + g.name + ": " + string.Join(" | ", parts).Replace("\r\n", " / "));
 			total_testManager tester = g.GetComponent<total_testManager>();
 			if (tester != null)
-				Engine.Log("  winCount: " + string.Join(", ", GameObject.Find("SimulationManager").GetComponent<Simulation_Manager>().get_allTeams().Select((t, i) => t.team_name + " " + tester.winCount[i])));
+				Engine.Log("  winCount: " + string.Join(", ", GameObject.Find("SimulationManager").GetComponent<Simulation_Manager>().all_group.SelectMany(group => group.teams).Select((t, i) => t.team_name + " " + tester.winCount[i])));
 		}
 	}
 

@@ -187,6 +187,10 @@ public class sceneManager_ssMain : MonoBehaviour
 				{
 					user.gameObject.GetComponent<ss_user_betManager>().bet_showingMode = ss_user_betManager.BET_SHOWING_MODE.QUALIFY_N_1ST_GROUP;
 				}
+				else
+				{
+					user.gameObject.GetComponent<ss_user_betManager>().bet_showingMode = ss_user_betManager.BET_SHOWING_MODE.SEMIFINAL_N_WINNER;
+				}
 				user.nextScene_afterBetting = versionChecker.next_sceneName;
 				
 				Resources.UnloadUnusedAssets();

@@ -11,12 +11,14 @@ public class Play : IDisposable
 {
 	public readonly StringWriter output = new StringWriter();
 	public readonly string prefs;
+	readonly bool ownPrefs;
 
 	public Play(HostOptions options = null, string prefsFile = null)
 	{
 		Engine.Reset();
 		Engine.output = output;
 		options = options ?? new HostOptions();
+		ownPrefs = prefsFile == null;
 		prefs = options.prefs = prefsFile ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		Host.Start(options);
 	}
@@ -56,7 +58,7 @@ public class Play : IDisposable
 	public void Dispose()
 	{
 		Engine.output = Console.Out;
-		File.Delete(prefs);
+		if (ownPrefs) File.Delete(prefs);
 		Assert.Empty(Engine.errors);
 	}
 }

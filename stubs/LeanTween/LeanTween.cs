@@ -42,33 +42,21 @@ public static class LeanTween
 		return d;
 	}
 
-	static LTDescr Axis(GameObject obj, Func<Vector3> get, Action<Vector3> set, int axis, float to, float seconds)
+	/// <summary>One axis (0 = x, 1 = y) of the local position, or of the local rotation.</summary>
+	static LTDescr Axis(GameObject obj, bool rotation, int axis, float to, float seconds)
 	{
+		Transform t = obj.transform;
+		Func<Vector3> get = () => rotation ? t.localEulerAngles : t.localPosition;
 		Vector3 target = get();
 		if (axis == 0) target.x = to; else target.y = to;
-		return Add(obj, get, set, target, seconds);
+		return Add(obj, get, v => { if (rotation) t.localEulerAngles = v; else t.localPosition = v; }, target, seconds);
 	}
 
-	public static LTDescr moveLocalX(GameObject obj, float to, float seconds)
-	{
-		Transform t = obj.transform;
-		return Axis(obj, () => t.localPosition, v => t.localPosition = v, 0, to, seconds);
-	}
-	public static LTDescr moveLocalY(GameObject obj, float to, float seconds)
-	{
-		Transform t = obj.transform;
-		return Axis(obj, () => t.localPosition, v => t.localPosition = v, 1, to, seconds);
-	}
-	public static LTDescr rotateX(GameObject obj, float to, float seconds)
-	{
-		Transform t = obj.transform;
-		return Axis(obj, () => t.localEulerAngles, v => t.localEulerAngles = v, 0, to, seconds);
-	}
-	public static LTDescr rotateY(GameObject obj, float to, float seconds)
-	{
-		Transform t = obj.transform;
-		return Axis(obj, () => t.localEulerAngles, v => t.localEulerAngles = v, 1, to, seconds);
-	}
+	public static LTDescr moveLocalX(GameObject obj, float to, float seconds) { return Axis(obj, false, 0, to, seconds); }
+	public static LTDescr moveLocalY(GameObject obj, float to, float seconds) { return Axis(obj, false, 1, to, seconds); }
+	public static LTDescr rotateX(GameObject obj, float to, float seconds) { return Axis(obj, true, 0, to, seconds); }
+	public static LTDescr rotateY(GameObject obj, float to, float seconds) { return Axis(obj, true, 1, to, seconds); }
+
 	public static LTDescr scale(GameObject obj, Vector3 to, float seconds)
 	{
 		Transform t = obj.transform;
