@@ -10,14 +10,7 @@ public class BetTests
 {
 	static HostOptions Betting() { return new HostOptions { betting = true }; }
 
-	/// <summary>What show printed for the on-screen objects of that name, without the name.</summary>
-	static string[] Rows(string show, string name)
-	{
-		string head = "  " + name + ": ";
-		return show.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.StartsWith(head)).Select(l => l.Substring(head.Length)).ToArray();
-	}
-
-	static string Row(Play p, string name) { return Rows(p.Show(), name).SingleOrDefault(); }
+	static string Row(Play p, string name) { return Play.Rows(p.Show(), name).SingleOrDefault(); }
 
 	/// <summary>A copy of the PlayerPrefs file for a second start (Play deletes its own).</summary>
 	static string Keep(Play p) { string copy = Path.GetTempFileName(); File.Copy(p.prefs, copy, true); return copy; }
@@ -53,19 +46,19 @@ public class BetTests
 		{
 			p.Do(ToBet);
 			string s = p.Show();
-			Assert.Equal("France", Rows(s, "teamChoose_popupManager").Single());
-			Assert.Equal("1st in group  x 1.4", Rows(s, "btn1").Single());
-			Assert.Equal("To qualify   x 1.02", Rows(s, "btn2").Single());
+			Assert.Equal("France", Play.Rows(s, "teamChoose_popupManager").Single());
+			Assert.Equal("1st in group  x 1.4", Play.Rows(s, "btn1").Single());
+			Assert.Equal("To qualify   x 1.02", Play.Rows(s, "btn2").Single());
 			p.Do("click btnLeft", "wait 1");
 			Assert.Equal("Hungary", Row(p, "teamChoose_popupManager"));
 			p.Do("click btn2", "wait 1");
 			s = p.Show();
-			Assert.Equal("[Hungary] | To qualify   x 2.1", Rows(s, "bet_popupManager").Single());
-			Assert.Empty(Rows(s, "teamChoose_popupManager"));
+			Assert.Equal("[Hungary] | To qualify   x 2.1", Play.Rows(s, "bet_popupManager").Single());
+			Assert.Empty(Play.Rows(s, "teamChoose_popupManager"));
 			p.Do("click x", "wait 1");
 			s = p.Show();
-			Assert.Empty(Rows(s, "bet_popupManager"));
-			Assert.Equal("Hungary", Rows(s, "teamChoose_popupManager").Single());
+			Assert.Empty(Play.Rows(s, "bet_popupManager"));
+			Assert.Equal("Hungary", Play.Rows(s, "teamChoose_popupManager").Single());
 			p.Do(Stake("400"));
 			Assert.Equal("2_ss_group", Application.loadedLevelName);
 			Assert.Equal(100, Play.User.gold);
@@ -119,7 +112,7 @@ public class BetTests
 			for (int r = 0; r < 3; r++) p.Do(Round);
 			p.Do("click btn_play", "wait 3");
 			bool qualified = Play.Get<detailFunc_ssGroup>().qualified_teams.Contains(Bets.bet_team);
-			string row = Rows(p.Show(), "group_itemObjs").Single(r => r.StartsWith("Turkey |"));
+			string row = Play.Rows(p.Show(), "group_itemObjs").Single(r => r.StartsWith("Turkey |"));
 			Assert.Equal(qualified, row.Contains("| +qualified |"));
 			p.Do("click btn_play", "wait 3");
 			if (!qualified)
@@ -137,8 +130,8 @@ public class BetTests
 			p.Do("click btn_continue", "wait 2");
 			string s = p.Show();
 			// 67 / 1.5 = 44.666 and 10 / 1.5 = 6.666, cut and not rounded
-			Assert.Equal("Winner   x 44.66", Rows(s, "btn1").Single());
-			Assert.Equal("Semifinal   x 6.66", Rows(s, "btn2").Single());
+			Assert.Equal("Winner   x 44.66", Play.Rows(s, "btn1").Single());
+			Assert.Equal("Semifinal   x 6.66", Play.Rows(s, "btn2").Single());
 			Assert.Null(GameObject.Find("btnLeft"));
 			Assert.Null(GameObject.Find("btnRight"));
 			p.Do(Stake("100"));
@@ -156,9 +149,9 @@ public class BetTests
 			p.Do(ToCup);
 			p.Do("click btnRight", "click btnRight", "click btnRight", "wait 1");
 			string s = p.Show();
-			Assert.Equal("Real Madrid", Rows(s, "teamChoose_popupManager").Single());
-			Assert.Equal("Winner   x 6", Rows(s, "btn1").Single());
-			Assert.Equal("Semifinal   x 2.2", Rows(s, "btn2").Single());
+			Assert.Equal("Real Madrid", Play.Rows(s, "teamChoose_popupManager").Single());
+			Assert.Equal("Winner   x 6", Play.Rows(s, "btn1").Single());
+			Assert.Equal("Semifinal   x 2.2", Play.Rows(s, "btn2").Single());
 			p.Do(Stake("333"));
 			Assert.Equal("3_ss_tournament", Application.loadedLevelName);
 			string popup = null, board = null;
@@ -166,8 +159,8 @@ public class BetTests
 			{
 				p.Do("click btnNext", "wait 12");
 				s = p.Show();
-				popup = Rows(s, "popup_betResult").SingleOrDefault();
-				board = Rows(s, "prefab_tourn_matchObj(Clone)").Single(b => b.StartsWith("Real Madrid |") || b.Contains("| Real Madrid |"));
+				popup = Play.Rows(s, "popup_betResult").SingleOrDefault();
+				board = Play.Rows(s, "prefab_tourn_matchObj(Clone)").Single(b => b.StartsWith("Real Madrid |") || b.Contains("| Real Madrid |"));
 			}
 			Assert.NotNull(popup);
 			bool won = board.StartsWith("Real Madrid |") == board.Contains("+winner A");

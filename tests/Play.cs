@@ -37,6 +37,13 @@ public class Play : IDisposable
 		return output.ToString().Substring(from);
 	}
 
+	/// <summary>What show printed for the on-screen objects of that name, without the name.</summary>
+	public static string[] Rows(string show, string name)
+	{
+		string head = "  " + name + ": ";
+		return show.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.StartsWith(head)).Select(l => l.Substring(head.Length)).ToArray();
+	}
+
 	public static T Get<T>() where T : Component
 	{
 		return Engine.sceneObjects.Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);

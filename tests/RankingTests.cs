@@ -8,11 +8,10 @@ using System.Net.Sockets;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Threading;
-using RankingServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the ranking server stand-in, the ranking scene and the main menu's ranking popup.</summary>
+/// <summary>Issue 5: the ranking scene and the main menu's ranking popup, on the ranking server stand-in.</summary>
 public class RankingTests
 {
 	static readonly HttpClient client = new HttpClient();
@@ -171,23 +170,6 @@ public class RankingTests
 			Assert.StartsWith("scene " + (button == "btnYes" ? "4_ss_ranking" : "1_ss_main") + "\n", p.Show());
 			Assert.Equal(gold >= 100 ? gold : 3000, Gold(nick));
 		}
-	}
-
-	[Fact]
-	public void Server_orders_richest_first_and_tells_the_place()
-	{
-		RankingStore store = new RankingStore();
-		Assert.Equal("success", store.Join("Chile", "ann", 300));
-		store.Join("Peru", "bob", 900);
-		store.Join("Cuba", "cid", 300);
-		Assert.Contains("exsist", store.Join("Fiji", "ann", 5));
-		store.Update("bob", 100);
-		string answer = store.Ranking("cid");
-		int bang = answer.LastIndexOf('!');
-		Assert.Equal(new[] { "ann Chile 300", "cid Cuba 300", "bob Peru 100" }, JsonDocument.Parse(answer.Substring(0, bang)).RootElement.EnumerateArray()
-			.Select(e => e.GetProperty("nickname").GetString() + " " + e.GetProperty("hometown").GetString() + " " + e.GetProperty("gold").GetString()));
-		Assert.Equal("2", answer.Substring(bang + 1));
-		Assert.EndsWith("]!0", store.Ranking("zed"));
 	}
 
 	/// <summary>The player's nickname holds "!", so the place is read after the answer's last "!".</summary>

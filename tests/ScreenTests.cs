@@ -5,16 +5,9 @@ using Xunit;
 /// <summary>Issue 3: the main menu, the group stage and the knockouts through the host, then the menu's rules.</summary>
 public class ScreenTests
 {
-	/// <summary>What show prints for the on-screen objects of that name, without the name.</summary>
-	static string[] Rows(string show, string name)
-	{
-		string head = "  " + name + ": ";
-		return show.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.StartsWith(head)).Select(l => l.Substring(head.Length)).ToArray();
-	}
+	static string NowSim(Play p) { return Play.Rows(p.Show(), "startPopup_obj").Single().Split(" | ")[0]; }
 
-	static string NowSim(Play p) { return Rows(p.Show(), "startPopup_obj").Single().Split(" | ")[0]; }
-
-	static string[] Boards(Play p) { return Rows(p.Show(), "prefab_tourn_matchObj(Clone)"); }
+	static string[] Boards(Play p) { return Play.Rows(p.Show(), "prefab_tourn_matchObj(Clone)"); }
 
 	const string Menu = "wait 2", Copa = "click right";
 
@@ -26,12 +19,12 @@ public class ScreenTests
 			p.Do(Menu);
 			Assert.Equal("EURO 2016", NowSim(p));
 			p.Do(Copa, "wait 1", "click go", "wait 2");
-			Assert.Contains("Copa América 2016", Rows(p.Show(), "download_popup").Single());
+			Assert.Contains("Copa América 2016", Play.Rows(p.Show(), "download_popup").Single());
 			p.Do("click btn_download", "wait 1");
 			Assert.Contains("OpenURL: market://details?id=all_in_one_simulation", p.output.ToString());
 			Assert.Contains("(off) download_popup: ", p.Show());
 			p.Do("click go", "wait 2");
-			Assert.Single(Rows(p.Show(), "download_popup"));
+			Assert.Single(Play.Rows(p.Show(), "download_popup"));
 			p.Do("click btn_quit", "wait 1");
 			Assert.Contains("(off) download_popup: ", p.Show());
 			Assert.Equal("1_ss_main", Application.loadedLevelName);
@@ -66,24 +59,24 @@ public class ScreenTests
 		using (Play p = new Play())
 		{
 			p.Do(Menu, Copa, "wait 1", "click go", "wait 3");
-			string[] rows = Rows(p.Show(), "group_itemObjs");
+			string[] rows = Play.Rows(p.Show(), "group_itemObjs");
 			Assert.Equal(16, rows.Length);
 			Assert.All(rows, r => Assert.EndsWith(" | 0 | 0 | 0 | 0 | 0 | 0 | 0", r));
 			for (int round = 1; round <= 3; round++)
 			{
 				p.Do("click btn_play", "wait 3");
-				string[] cards = Rows(p.Show(), "group_matchObjs");
+				string[] cards = Play.Rows(p.Show(), "group_matchObjs");
 				Assert.Equal(8, cards.Length);
 				Assert.All(cards, c => Assert.EndsWith(" | 0    -    0", c));
 				p.Do("click btn_play", "wait 8");
-				string[] groups = Rows(p.Show(), "matchOBJs");
+				string[] groups = Play.Rows(p.Show(), "matchOBJs");
 				Assert.Equal(4, groups.Length);
 				Assert.All(groups, g => Assert.EndsWith(" | END", g));
 				p.Do("click btn_play", "wait 3");
-				AssertTables(Rows(p.Show(), "group_itemObjs"), round);
+				AssertTables(Play.Rows(p.Show(), "group_itemObjs"), round);
 			}
 			p.Do("click btn_play", "wait 3");
-			string[] marked = Rows(p.Show(), "group_itemObjs").Where(r => r.Contains(" | +qualified | ")).Select(r => r.Split(" | ")[0]).OrderBy(n => n).ToArray();
+			string[] marked = Play.Rows(p.Show(), "group_itemObjs").Where(r => r.Contains(" | +qualified | ")).Select(r => r.Split(" | ")[0]).OrderBy(n => n).ToArray();
 			Assert.Equal(8, marked.Length);
 			Assert.Equal(Play.Get<detailFunc_ssGroup>().qualified_teams.Select(t => t.team_name).OrderBy(n => n), marked);
 			p.Do("click btn_play", "wait 3");
@@ -132,8 +125,8 @@ public class ScreenTests
 				p.Do("click btnNext", "wait 5");
 			}
 			string show = p.Show(), champion = sim.winner_team.team_name;
-			Assert.Equal("[" + champion + "] | Champions:  " + champion, Rows(show, "resultObj_manager").Single());
-			string[] path = Rows(show, "prefab_historyObj(Clone)");
+			Assert.Equal("[" + champion + "] | Champions:  " + champion, Play.Rows(show, "resultObj_manager").Single());
+			string[] path = Play.Rows(show, "prefab_historyObj(Clone)");
 			Assert.Equal(titles.Length, path.Length);
 			Assert.All(path, h => Assert.Contains("[" + champion + "]", h));
 			p.Do("click btnNext", "wait 3");
