@@ -66,8 +66,9 @@ public class SceneManager_bet : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Every check runs on its own and shows its own popup. Gold is taken only when the amount
-	/// parses and lies in 100..10000 without exceeding the player's gold.
+	/// Every check runs on its own and shows its own popup; text that isn't a number shows only its
+	/// own. Gold is taken only when the amount parses and lies in 100..10000 without exceeding the
+	/// player's gold.
 	/// </summary>
 	void onClick_go() {
 		string input = this.bet_popupManager.input.value;
