@@ -8,9 +8,9 @@ namespace UnionAssets.FLE
 	public delegate void EventHandlerFunction();
 }
 
-public enum GoogleGender { Unknown, Male, Female }
+public enum GoogleGender { Male }
 
-public enum GADBannerSize { BANNER, SMART_BANNER }
+public enum GADBannerSize { SMART_BANNER }
 
 public static class SA_Singleton<T> where T : new()
 {

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutSine, easeInSine, easeInOutSine }
+public enum LeanTweenType { linear, easeOutSine, easeInSine, easeInOutSine }
 
 public class LTDescr
 {

@@ -68,7 +68,6 @@ namespace UnityEngine
 		static readonly System.Random random = new System.Random();
 		/// <summary>The maximum is excluded.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 	}
 
 	public static class Mathf
@@ -110,7 +109,7 @@ namespace UnityEngine
 		public const int NeverSleep = -1;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { LowerCenter }
 
 	public class AudioClip : Object { }
 
