@@ -36,9 +36,13 @@ public static class Prefabs
 	public static string dataFolder = Path.Combine(AppContext.BaseDirectory, "data");
 	static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
 
+	static SimulationData[] simulations;
+
+	/// <summary>Read once: the test scenes build a simulation at every reload.</summary>
 	public static SimulationData[] Simulations()
 	{
-		return JsonSerializer.Deserialize<SimulationData[]>(File.ReadAllText(Path.Combine(dataFolder, "simulations.json")), json);
+		if (simulations == null) simulations = JsonSerializer.Deserialize<SimulationData[]>(File.ReadAllText(Path.Combine(dataFolder, "simulations.json")), json);
+		return simulations;
 	}
 
 	/// <summary>A simulation object: its groups as children with their teams, or the teams alone for a cup.</summary>

@@ -34,14 +34,9 @@ public static class Scenes
 		}
 	}
 
-	static GameObject SceneManager(string name = "0_SceneManager")
-	{
-		return Obj(name);
-	}
-
 	static void MainMenu()
 	{
-		GameObject sm = SceneManager();
+		GameObject sm = Obj("0_SceneManager");
 		sceneManager_ssMain main = sm.AddComponent<sceneManager_ssMain>();
 		sm.AddComponent<detailFunc_ssMain>();
 		main.userPrefab = userPrefab;
@@ -74,7 +69,7 @@ public static class Scenes
 
 	static void Group()
 	{
-		GameObject sm = SceneManager();
+		GameObject sm = Obj("0_SceneManager");
 		sceneManager_ssGroup group = sm.AddComponent<sceneManager_ssGroup>();
 		sm.AddComponent<detailFunc_ssGroup>();
 		sm.AddComponent<AudioSource>();
@@ -100,7 +95,7 @@ public static class Scenes
 
 	static void Tournament()
 	{
-		GameObject sm = SceneManager();
+		GameObject sm = Obj("0_SceneManager");
 		sceneManager_tournament t = sm.AddComponent<sceneManager_tournament>();
 		sm.AddComponent<detailFunc_tournament>();
 		sm.AddComponent<AudioSource>();
@@ -127,7 +122,7 @@ public static class Scenes
 
 	static void Ranking()
 	{
-		GameObject sm = SceneManager("0_sceneManager");
+		GameObject sm = Obj("0_sceneManager");
 		SceneManager_ranking r = sm.AddComponent<SceneManager_ranking>();
 		sm.AddComponent<detailFunc_ranking>();
 
@@ -182,7 +177,7 @@ public static class Scenes
 
 	static void Bet()
 	{
-		GameObject sm = SceneManager();
+		GameObject sm = Obj("0_SceneManager");
 		SceneManager_bet bet = sm.AddComponent<SceneManager_bet>();
 
 		popup_teamChoose_manager choose = Add<popup_teamChoose_manager>("teamChoose_popupManager", null);
@@ -231,7 +226,7 @@ public static class Scenes
 	static void TestSimulation()
 	{
 		if (testUserPrefab == null) Engine.BuildPrefabs(() => testUserPrefab = Obj("test_user").AddComponent<test_user>().gameObject);
-		GameObject sm = SceneManager();
+		GameObject sm = Obj("0_SceneManager");
 		SceneManager_test test = sm.AddComponent<SceneManager_test>();
 		test.simulation_manager = SimulationManager();
 		test.prefab_testUser = testUserPrefab;
@@ -241,7 +236,7 @@ public static class Scenes
 
 	static void TestFlag()
 	{
-		GameObject sm = SceneManager();
+		GameObject sm = Obj("0_SceneManager");
 		flagTest_manager flags = sm.AddComponent<flagTest_manager>();
 		flags.np_manager = NationList(sm).GetComponent<nation_popup_manager>();
 	}
