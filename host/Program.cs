@@ -32,7 +32,7 @@ public static class Host
 		Scenes.MakePrefabs(o);
 		GameObject music = new GameObject("musicCamera");
 		music.AddComponent<AudioSource>();
-		UnityEngine.Object.DontDestroyOnLoad(music);
+		music.AddComponent<dontDestroyMe>();
 		Engine.LoadLevel(o.scene);
 	}
 
