@@ -52,8 +52,8 @@ public class One_Match_Simulator
         awayTeam_pw = inMatch.teamAway.teamPW;
         // Fourth power scaled down, so strength gaps are exaggerated: teamPW 80 gives 4096, teamPW
         // 70 gives 2401.
-        temp1 = homeTeam_pw * homeTeam_pw * homeTeam_pw * homeTeam_pw / 1000000;
-        temp2 = awayTeam_pw * awayTeam_pw * awayTeam_pw * awayTeam_pw / 1000000;
+        temp1 = homeTeam_pw * homeTeam_pw * homeTeam_pw * homeTeam_pw / 10000;
+        temp2 = awayTeam_pw * awayTeam_pw * awayTeam_pw * awayTeam_pw / 10000;
         // Draw weight shrinks as the teams' strengths diverge: with 80 vs 70 it is min(4096, 2401)
         // - 10 = 2391.
         temp3 = Mathf.Min(temp1, temp2) - Mathf.Abs(homeTeam_pw - awayTeam_pw);

@@ -107,11 +107,12 @@ public class SimulationTests
 	public void One_match_marks_its_goals_and_updates_both_records(bool extraTime)
 	{
 		Engine.Reset();
-		Team_manager[] t = { Team(80), Team(80), Team(95), Team(50) };
+		Team_manager[] t = { Team(80), Team(80), Team(95), Team(50), Team(30), Team(30) };
 		var seen = new HashSet<char>();
-		for (int i = 0; i < 2000; i++)
+		int weakWins = 0;
+		for (int i = 0; i < 3000; i++)
 		{
-			Team_manager home = t[i % 4], away = t[(i % 4) ^ 1];
+			Team_manager home = t[i % 6], away = t[(i % 6) ^ 1];
 			home.refresh_teamRecord();
 			away.refresh_teamRecord();
 			Match_manager m = new Match_manager { teamHome = home, teamAway = away };
@@ -127,7 +128,10 @@ public class SimulationTests
 					(r.goal_made, r.goal_taken, r.goal_home_made, r.goal_away_made, r.win_count, r.draw_count, r.lose_count, r.point_gained));
 			Assert.Equal((false, extraTime && h == a), (m.is_overTime, m.is_pso));
 			seen.Add(h != a ? 'w' : m.pso_winner == home ? 'h' : m.pso_winner == away ? 'a' : 'd');
+			if (home.teamPW == 30 && h != a) weakWins++;
 		}
+		// Two weak sides can still win: strengths are weighed by their fourth power over 10000.
+		Assert.True(weakWins > 0);
 		// Draws in regular time; in extra time, a shoot-out won by either side after every draw.
 		Assert.Equal(extraTime ? "ahw" : "dw", string.Concat(seen.OrderBy(c => c)));
 	}
