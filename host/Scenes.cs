@@ -212,11 +212,10 @@ public static class Scenes
 		return Prefabs.Simulation(d, "SimulationManager").GetComponent<Simulation_Manager>();
 	}
 
-	/// <summary>The tester keeps itself across loads, so a reload doesn't build a second one.</summary>
+	/// <summary>The scene holds its tester at every load, as the scene file would.</summary>
 	static void TestTotal()
 	{
 		Simulation_Manager sim = SimulationManager();
-		if (GameObject.Find("total_testManager") != null) return;
 		total_testManager tester = Add<total_testManager>("total_testManager", null);
 		tester.winCount = new int[sim.all_group.Length * 4];
 	}

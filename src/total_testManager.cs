@@ -5,8 +5,15 @@ public class total_testManager : MonoBehaviour {
 	
 	public int[] winCount;
 	public Simulation_Manager simManager;
+	static total_testManager keptManager;
 	
 	void Awake(){
+		//each reload brings the scene's copy again: only the first is kept, so one loop runs.
+		if(keptManager != null){
+			DestroyImmediate(gameObject);
+			return;
+		}
+		keptManager = this;
 		DontDestroyOnLoad(gameObject);
 	}
 	// Use this for initialization

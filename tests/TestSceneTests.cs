@@ -22,6 +22,7 @@ public class TestSceneTests
 		using (Play p = new Play(new HostOptions { scene = "test_total", simulation = "EURO 2016" }))
 		{
 			p.Do("wait 1");
+			Assert.Single(Engine.sceneObjects, g => g.GetComponent<total_testManager>() != null);
 			string[] printed = Lines(p.output.ToString());
 			string counts = Lines(p.Show()).Single(l => l.StartsWith("  winCount: ")).Substring(12);
 			var tally = counts.Split(", ").Select(c => (name: c.Substring(0, c.LastIndexOf(' ')), n: int.Parse(c.Substring(c.LastIndexOf(' ') + 1)))).ToArray();
