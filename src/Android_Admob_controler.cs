@@ -173,7 +173,10 @@ public class Android_Admob_controler : MonoBehaviour {
 			}
 		}
 		
-		return id_banner_torrotia;
+		if(is_banner == true){
+			return id_banner_torrotia;
+		}
+		return id_inis_torrotia;
 		
 	}//end get_admob_id
 	//###################################################//###################################################

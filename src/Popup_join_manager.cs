@@ -77,6 +77,7 @@ public class Popup_join_manager : MonoBehaviour {
 			GameObject rankingViewer = GameObject.Find("0_sceneManager").GetComponent<SceneManager_ranking>().ranking_viewr;
 			StartCoroutine(rankingViewer.GetComponent<Ranking_popupManager>().IEnum_show_ranking());	
 			loading_obj.SetActiveRecursively(false);
+			www.Dispose ();
 		}else{
 			StartCoroutine(popup_ok.GetComponent<PopupOK_manager>().IEnum_show_popup(0.5f, "It's network error, try again!"));
 			loading_obj.SetActiveRecursively(false);

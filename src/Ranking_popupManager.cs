@@ -88,6 +88,7 @@ public class Ranking_popupManager : MonoBehaviour {
 	}//end make_ranking..
 	//#########################
 	private void set_error_popup(){
+		loading_obj.SetActiveRecursively(false);
 		popup_ok.SetActiveRecursively(true);
 		StartCoroutine(popup_ok.GetComponent<PopupOK_manager>().IEnum_show_popup(0.4f, "It's network error, Please try again."));
 		//***[for button] Set that 'onClick_back' in '0_sceneManager' will be called from 'popup network error'

@@ -68,9 +68,9 @@ public class SceneManager_bet : MonoBehaviour {
 	/// <summary>
 	/// Every check runs on its own and shows its own popup; text that isn't a number shows only its
 	/// own. Gold is taken only when the amount parses and lies in 100..10000 without exceeding the
-	/// player's gold.
+	/// player's gold, and then the button is disabled until the scene changes.
 	/// </summary>
-	void onClick_go() {
+	void onClick_go(GameObject btnObj) {
 		string input = this.bet_popupManager.input.value;
 		ss_user user = GameObject.Find("0_user").GetComponent<ss_user>();
 		
@@ -103,6 +103,7 @@ public class SceneManager_bet : MonoBehaviour {
 		if(flag == false) {
 			// Gold is deducted here, before the scene change, and the popup hides in
 			// IEnum_go_nextScene.
+			btnObj.GetComponent<UIButtonMessage>().enabled = false;
 			user.gold -= meat;
 			user.refresh();
 			StartCoroutine(this.IEnum_go_nextScene(meat));
