@@ -26,11 +26,11 @@ public class One_Match_Simulator
 
     private int awayTeam_pw;
 
-    private int temp1;
+    private int homeWin_weight;
 
-    private int temp2;
+    private int awayWin_weight;
 
-    private int temp3;
+    private int draw_weight;
 
     private int sum;
 
@@ -52,30 +52,30 @@ public class One_Match_Simulator
         awayTeam_pw = inMatch.teamAway.teamPW;
         // Fourth power scaled down, so strength gaps are exaggerated: teamPW 80 gives 4096, teamPW
         // 70 gives 2401.
-        temp1 = homeTeam_pw * homeTeam_pw * homeTeam_pw * homeTeam_pw / 10000;
-        temp2 = awayTeam_pw * awayTeam_pw * awayTeam_pw * awayTeam_pw / 10000;
+        homeWin_weight = homeTeam_pw * homeTeam_pw * homeTeam_pw * homeTeam_pw / 10000;
+        awayWin_weight = awayTeam_pw * awayTeam_pw * awayTeam_pw * awayTeam_pw / 10000;
         // Draw weight shrinks as the teams' strengths diverge: with 80 vs 70 it is min(4096, 2401)
         // - 10 = 2391.
-        temp3 = Mathf.Min(temp1, temp2) - Mathf.Abs(homeTeam_pw - awayTeam_pw);
+        draw_weight = Mathf.Min(homeWin_weight, awayWin_weight) - Mathf.Abs(homeTeam_pw - awayTeam_pw);
         // Extra time uses plain linear strengths and a draw weight equal to the stronger side, so
         // draws (and shoot-outs) are far more likely than in regular time.
         if (is_overTime_match)
         {
-            temp1 = homeTeam_pw;
-            temp2 = awayTeam_pw;
-            temp3 = Mathf.Max(temp1, temp2);
+            homeWin_weight = homeTeam_pw;
+            awayWin_weight = awayTeam_pw;
+            draw_weight = Mathf.Max(homeWin_weight, awayWin_weight);
         }
         // A floor of 10 keeps a draw possible even for very unequal teams, where the min minus the
         // gap would go negative.
-        if (temp3 < 10)
+        if (draw_weight < 10)
         {
-            temp3 = 10;
+            draw_weight = 10;
         }
-        sum = temp1 + temp2 + temp3;
+        sum = homeWin_weight + awayWin_weight + draw_weight;
         // Random.Range with ints excludes the maximum, so random falls in [0, sum) and the three
         // weights partition it exactly.
         random = Random.Range(0, sum);
-        if (random < temp1)
+        if (random < homeWin_weight)
         {
             homeTeam_result = HOMETEAM_RESULT.WIN;
             inMatch.result = Match_manager.RESULT.HOMETEAM_WIN;
@@ -83,7 +83,7 @@ public class One_Match_Simulator
         }
         else
         {
-            if (random < temp1 + temp2)
+            if (random < homeWin_weight + awayWin_weight)
             {
                 homeTeam_result = HOMETEAM_RESULT.LOSE;
                 inMatch.result = Match_manager.RESULT.HOMETEAM_LOSE;

@@ -35,13 +35,13 @@ public class Tournament_Manager : MonoBehaviour
             if (is_random_tournament && i > 0)
             {
                 JRandom jRandom = new JRandom();
-                int[] temp = jRandom.getRandoms(qualifed_team.Length, qualifed_team.Length);
-                Team_manager[] temp_team = new Team_manager[qualifed_team.Length];
-                for (int j = 0; j < temp.Length; j++)
+                int[] new_slots = jRandom.getRandoms(qualifed_team.Length, qualifed_team.Length);
+                Team_manager[] shuffled_team = new Team_manager[qualifed_team.Length];
+                for (int j = 0; j < new_slots.Length; j++)
                 {
-                    temp_team[temp[j]] = qualifed_team[j];
+                    shuffled_team[new_slots[j]] = qualifed_team[j];
                 }
-                qualifed_team = temp_team;
+                qualifed_team = shuffled_team;
             }
             // The last round is always a single match, even in two-leg mode.
             if (i == round_number - 1)

@@ -3,12 +3,12 @@ using UnityEngine;
 public class input_text_testor {
 	public string result_string;
 	//#############################
-	public bool text_test(string in_text, string index){
+	public bool text_test(string in_text, string field_name){
 		in_text = in_text.ToLower();
 		in_text = in_text.Trim();
 		int length_text = in_text.Length;
 		if(length_text<4 || length_text> 15){
-			result_string = index + " must be between 4 and 15 characters long.";
+			result_string = field_name + " must be between 4 and 15 characters long.";
 			return false;
 		}
 		

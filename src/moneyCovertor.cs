@@ -5,21 +5,21 @@ public class moneyCovertor
 	public string convertMoney(string in_money)
 	{
 		// Convert.ToInt32 throws on non-numeric or out-of-range text; a null string gives 0.
-		int besId = Convert.ToInt32(in_money);
+		int money = Convert.ToInt32(in_money);
 		string convert_result = string.Empty;
-		if(besId < 10000)
+		if(money < 10000)
 		{
-			convert_result = besId.ToString() ;
+			convert_result = money.ToString() ;
 		}
 		else
-		if(besId >= 10000 && besId < 1000000)
+		if(money >= 10000 && money < 1000000)
 		{
 			// Integer division truncates, e.g. 15,999 shows as "15 K" and 2,500,000 as "2 M".
-			convert_result = (besId/1000).ToString() + " K";
+			convert_result = (money/1000).ToString() + " K";
 		}
 		else
 		{
-			convert_result = (besId/1000000).ToString() + " M";
+			convert_result = (money/1000000).ToString() + " M";
 		}
 		return convert_result;
 	}
