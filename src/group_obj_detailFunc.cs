@@ -33,16 +33,14 @@ public class group_obj_detailFunc : MonoBehaviour {
 			thisGroup_obj.group_itemObjs[i].label_teamCode.text = group_infos.teams[i].team_name;
 
 			thisGroup_obj.group_itemObjs[i].label_ranking.text = string.Empty;
-			// Every numeric column starts at "0"; the win column gets the same text through label.
-			UILabel label; 
-			label = thisGroup_obj.group_itemObjs[i].label_win_count;
-			string text = "0"; thisGroup_obj.group_itemObjs[i].label_point.text = text;
-			text = text; thisGroup_obj.group_itemObjs[i].label_goal_gap.text = text;
-			text = text; thisGroup_obj.group_itemObjs[i].label_goal_taken.text = text;
-			text = text; thisGroup_obj.group_itemObjs[i].label_goal_maden.text = text;
-			text = text; thisGroup_obj.group_itemObjs[i].label_lost_count.text = text;
-			text = text; thisGroup_obj.group_itemObjs[i].label_draw_count.text = text;
-			label.text = text;
+			// Every numeric column starts at "0".
+			thisGroup_obj.group_itemObjs[i].label_point.text = "0";
+			thisGroup_obj.group_itemObjs[i].label_goal_gap.text = "0";
+			thisGroup_obj.group_itemObjs[i].label_goal_taken.text = "0";
+			thisGroup_obj.group_itemObjs[i].label_goal_maden.text = "0";
+			thisGroup_obj.group_itemObjs[i].label_lost_count.text = "0";
+			thisGroup_obj.group_itemObjs[i].label_draw_count.text = "0";
+			thisGroup_obj.group_itemObjs[i].label_win_count.text = "0";
 		}
 	}
 
