@@ -24,7 +24,7 @@ public class Group_Manager : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        Simulation_Manager simulation = base.transform.parent.gameObject.GetComponent<Simulation_Manager>();
+        Simulation_Manager simulation = transform.parent.gameObject.GetComponent<Simulation_Manager>();
         round_number = simulation.round_number;
         matchs = new Match_manager[round_number, 2];
         for (int i = 0; i < round_number; i++)

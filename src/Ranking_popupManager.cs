@@ -9,7 +9,7 @@ public class Ranking_popupManager : MonoBehaviour {
 	//#########################
 	public IEnumerator IEnum_show_ranking(){
 		loading_obj.SetActiveRecursively(true);
-		rankingNetwork = GetComponent<RankingNetWorker>() as RankingNetWorker;
+		rankingNetwork = GetComponent<RankingNetWorker>();
 		//***[acheive json] to do network [update record] and [get ranking & json].
 		yield return StartCoroutine(rankingNetwork.IEnum_updateRecord());
 		if(rankingNetwork.is_failed == true){

@@ -33,6 +33,6 @@ public class Team_manager : MonoBehaviour
     private void search_myGroup()
     {
         // The team must be a child of the GameObject holding its Group_Manager.
-        myGroup = base.gameObject.transform.parent.gameObject.GetComponent<Group_Manager>();
+        myGroup = gameObject.transform.parent.gameObject.GetComponent<Group_Manager>();
     }
 }

@@ -44,7 +44,6 @@ public class Tournament_round_detailFuncs
     {
         Match_manager overtimeMatch = new Match_manager();
         One_Match_Simulator simulator_for_overtime_match = new One_Match_Simulator();
-        overtimeMatch = new Match_manager();
         overtimeMatch.teamHome = teamHome;
         overtimeMatch.teamAway = teamAway;
         overtimeMatch = simulator_for_overtime_match.go_simulation(overtimeMatch, is_testCheck_data: true, is_overTime_match: true);

@@ -5,7 +5,7 @@ public class Version_checker : MonoBehaviour {
 	public string next_sceneName, afterBet_sceneName;
 	public string message_for_donwload;
 	public void set_btn_color(GameObject btnObj){
-		ss_user user = gameObject.GetComponent<ss_user>() as ss_user;
+		ss_user user = gameObject.GetComponent<ss_user>();
 		versionObj target_version = user.targetVersion;
 		string target_title = btnObj.transform.Find("Label").GetComponent<UILabel>().text;
 		bool is_sim_available = false;
@@ -44,7 +44,7 @@ public class Version_checker : MonoBehaviour {
 	
 	public bool version_check(Simulation_Manager target_sim ){
 		//***[version check] check if 'user.selected_simulation is in 'target_version.available_simulations'
-		ss_user user = gameObject.GetComponent<ss_user>() as ss_user;
+		ss_user user = gameObject.GetComponent<ss_user>();
 		versionObj target_version = user.targetVersion;
 		bool is_sim_available = false;
 		for(int i=0; i<target_version.available_simulations.Length; i++){

@@ -15,7 +15,7 @@ public class detailFunc_ranking : MonoBehaviour {
 	/// </summary>
 	public IEnumerator IEnum_initialize() {
 		
-		this.sceneManager = base.GetComponent<SceneManager_ranking>();
+		this.sceneManager = GetComponent<SceneManager_ranking>();
 		this.user = GameObject.Find("0_user").GetComponent<ss_user>();
 		
 		yield return null;

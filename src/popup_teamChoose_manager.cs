@@ -164,7 +164,7 @@ public class popup_teamChoose_manager : MonoBehaviour {
 	private float get_newODD(float sonODD, float motherODD) {
 		float meat = sonODD / motherODD;
 		int i = (int)(meat * 100);
-		meat = ((float) i) / 100f;
+		meat = i / 100f;
 		return meat;
 	}
 }
