@@ -1,5 +1,5 @@
 // Helpers the host builds scene and prefab objects with. Each object is named after the field that
-// holds it, as SCENES.md says.
+// holds it.
 using System;
 using System.Reflection;
 using UnityEngine;

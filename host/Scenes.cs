@@ -1,5 +1,6 @@
-// The scenes: the objects each scene holds that the scripts look up or keep in fields, wired as
-// SCENES.md says. No layout and no art; popups wait off screen at x=900.
+// The scenes: the objects each scene holds that the scripts look up or keep in fields, and the
+// buttons, each sending its message to its script. No layout and no art; popups wait off screen
+// at x=900.
 using System.Linq;
 using UnityEngine;
 using static Build;

@@ -5,7 +5,7 @@ using Xunit;
 using BET = ss_user_betManager.BET_MODE;
 using RESULT = sceneManager_tournament.RESULT_MODE;
 
-/// <summary>Issue 4: placing and settling bets, gold and the ads, through the host; then the settlement rule.</summary>
+/// <summary>Placing and settling bets, gold and the ads, through the host; then the settlement rule.</summary>
 public class BetTests
 {
 	static HostOptions Betting() { return new HostOptions { betting = true }; }

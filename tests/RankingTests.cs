@@ -11,7 +11,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the ranking scene and the main menu's ranking popup, on the ranking server stand-in.</summary>
+/// <summary>The ranking scene and the main menu's ranking popup, on the ranking server stand-in.</summary>
 public class RankingTests
 {
 	static readonly HttpClient client = new HttpClient();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the main menu, the group stage and the knockouts through the host, then the menu's rules.</summary>
+/// <summary>The main menu, the group stage and the knockouts through the host, then the menu's rules.</summary>
 public class ScreenTests
 {
 	static string NowSim(Play p) { return Play.Rows(p.Show(), "startPopup_obj").Single().Split(" | ")[0]; }
